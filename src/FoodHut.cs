@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Uses only the behaviour of LootAnim.
+/// </summary>
+public class FoodHut : LootAnim
+{
+}

@@ -1,0 +1,31 @@
+using UnityEngine;
+
+public class SDKInitializer : Singleton<SDKInitializer>
+{
+    bool Initialized;
+
+    public override void Awake()
+    {
+        base.Awake();
+    }
+
+    void Start()
+    {
+
+        if (!Initialized)
+        {
+            Init();
+        }
+    }
+
+    /// <summary>
+    /// AddComponent runs each component's Awake immediately on an active object, so Facebook init
+    /// starts here.
+    /// </summary>
+    void Init()
+    {
+       gameObject.AddComponent<AppLovinInitializer>();
+       gameObject.AddComponent<FacebookInitializer>();
+       gameObject.AddComponent<AppsFlyerInitializer>();
+    }
+}

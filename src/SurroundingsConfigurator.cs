@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Component with no members; attaching it has no effect.
+/// </summary>
+public class SurroundingsConfigurator : MonoBehaviour
+{
+  
+}
