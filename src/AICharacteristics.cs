@@ -13,4 +13,6 @@ public class AICharacteristics : ScriptableObject, IUnlockable
     public float Anger;
     public float Anxious;
     public float TargetPrefence;
+
+    public Statistics GetUnlockRequirements() => null;
 }

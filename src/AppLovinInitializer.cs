@@ -10,7 +10,7 @@ public class AppLovinInitializer : MonoBehaviour,IAdProfider
 
     private void Awake()
     {
-
+        Singleton<Galnovo.ADSystem.AdHandler>.Instance.Add(this);
     }
 
     public void PreloadReward()

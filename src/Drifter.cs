@@ -1,4 +1,3 @@
-using Assets.Boats.Scripts;
 using UnityEngine;
 
 /// <summary>

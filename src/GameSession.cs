@@ -3,8 +3,6 @@ using System;
 using UnityEngine.SceneManagement;
 using UnityEngine.Events;
 using Random = UnityEngine.Random;
-using TMPro;
-using Galnovo.Ad;
 
 /// <summary>
 /// Sets up one round: it picks a normal or tutorial map based on the saved progress, then attaches

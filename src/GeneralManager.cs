@@ -1,4 +1,3 @@
-using Assets.Boats.Scripts.Upgrade;
 using Facebook.Unity;
 using UnityEngine;
 

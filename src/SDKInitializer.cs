@@ -18,12 +18,21 @@ public class SDKInitializer : Singleton<SDKInitializer>
         }
     }
 
+    public void Asure()
+    {
+        if (!Initialized)
+        {
+            Init();
+        }
+    }
+
     /// <summary>
     /// AddComponent runs each component's Awake immediately on an active object, so Facebook init
     /// starts here.
     /// </summary>
     void Init()
     {
+       Initialized = true;
        gameObject.AddComponent<AppLovinInitializer>();
        gameObject.AddComponent<FacebookInitializer>();
        gameObject.AddComponent<AppsFlyerInitializer>();

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using System.Runtime.Remoting.Messaging;
 using Galnovo.Events;
 using UnityEngine;
 

@@ -1,5 +1,3 @@
-using Assets.Boats.Scripts;
-using Galnovo.Boulevard;
 using UnityEngine;
 
 namespace Assets.Boat

@@ -1,0 +1,7 @@
+namespace Galnovo.Events
+{
+    public interface IEventLogger
+    {
+        void LogEvent(string eventName);
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// The file name a serialized object is saved under.
+/// </summary>
+public interface IFileName
+{
+    string Target { get; }
+}
