@@ -13,7 +13,7 @@ public abstract class Fresh : IDisposable
 
     protected Fresh()
     {
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", DataFolder);
+        Environment.SetEnvironmentVariable("GAME_DATA_PATH", Directory.CreateDirectory(DataFolder).FullName);
         Engine.Reset();
     }
 
@@ -22,6 +22,28 @@ public abstract class Fresh : IDisposable
     {
         World.Start();
         Engine.Step(Time.fixedDeltaTime);
+    }
+
+    /// <summary>Starts the game, plays from the menu and lets the round's first frame run.</summary>
+    protected static void StartRound(bool tutorialDone = true)
+    {
+        StartGame();
+        if (tutorialDone) PlayerPrefs.SetInt("tutComplete", 1);
+        Run("click Play");
+        Engine.Step(0.1f);
+    }
+
+    protected static Player You => GameSession.CurrentSession.playerSpawner.GetPlayer;
+
+    /// <summary>What the console shows while the action runs.</summary>
+    protected static string Printed(Action action)
+    {
+        var before = Console.Out;
+        var captured = new StringWriter();
+        Console.SetOut(captured);
+        try { action(); }
+        finally { Console.SetOut(before); }
+        return captured.ToString();
     }
 
     protected static string Run(string command) => Commands.Run(command);

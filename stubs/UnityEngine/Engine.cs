@@ -61,6 +61,7 @@ namespace UnityEngine
             scenes.Clear(); destroys.Clear(); routines.Clear(); touching.Clear();
             pendingScene = null; pendingAsync = null; loading = false; QuitRequested = false;
             Time.Reset(); Input.Reset(); PlayerPrefs.Reload();
+            Facebook.Unity.FB.IsInitialized = false;
             while (context.queue.TryDequeue(out _)) { }
         }
 
