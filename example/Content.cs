@@ -186,6 +186,7 @@ namespace Host
                 house.House = Make("House", house);
                 house.Hut = Make("Hut", house);
                 house.Tent = Make("Tent", house);
+                visuals.houses.Add(house);
             }
             visuals.IslandIndicatiors = Add<TargetIndicators>("Indicators", go);
             visuals.IslandIndicatiors.HomeTarget = Make("HomeTarget", visuals.IslandIndicatiors);
