@@ -86,7 +86,7 @@ namespace UnityEngine
 
     public static class QualitySettings
     {
-        static int level = (int)QualityLevel.Good;
+        internal static int level = (int)QualityLevel.Good;
         public static int GetQualityLevel() => level;
         public static void SetQualityLevel(int index) => level = index;
     }

@@ -62,6 +62,7 @@ namespace UnityEngine
             pendingScene = null; pendingAsync = null; loading = false; QuitRequested = false;
             Time.Reset(); Input.Reset(); PlayerPrefs.Reload();
             Facebook.Unity.FB.IsInitialized = false;
+            QualitySettings.level = (int)QualityLevel.Good;
             while (context.queue.TryDequeue(out _)) { }
         }
 
