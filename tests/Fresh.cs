@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
 using System.IO;
 using Host;
 using UnityEngine;
@@ -24,14 +27,25 @@ public abstract class Fresh : IDisposable
         Engine.Step(Time.fixedDeltaTime);
     }
 
-    /// <summary>Starts the game, plays from the menu and lets the round's first frame run.</summary>
-    protected static void StartRound(bool tutorialDone = true)
+    /// <summary>Starts the game, plays a seeded round from the menu and lets its first frames run.</summary>
+    protected static void StartRound()
     {
+        UnityEngine.Random.InitState(7);
         StartGame();
-        if (tutorialDone) PlayerPrefs.SetInt("tutComplete", 1);
+        PlayerPrefs.SetInt("tutComplete", 1);
         Run("click Play");
         Engine.Step(0.1f);
     }
+
+    /// <summary>Drags toward a place, for as long as the boat needs to get there.</summary>
+    protected static void SailTo(Vector3 place, float extra = 0.5f)
+    {
+        var way = place - You.Boat.transform.position;
+        Run(string.Format(CultureInfo.InvariantCulture, "drag {0} {1} {2}", way.x, way.z, way.magnitude / You.Boat.stats.Speed + extra));
+    }
+
+    protected static Component Nearest(IEnumerable<Component> things) =>
+        things.OrderBy(c => Vector3.Distance(c.transform.position, You.Boat.transform.position)).First();
 
     protected static Player You => GameSession.CurrentSession.playerSpawner.GetPlayer;
 

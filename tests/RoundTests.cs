@@ -11,7 +11,6 @@ public class RoundTests : Fresh
     /// <summary>A round whose screens are closed and whose opponents stand still unless asked.</summary>
     static void Round(bool opponentsMove = false)
     {
-        Random.InitState(7);
         StartRound();
         Run("click GotIt");
         Run("click GotIt");
@@ -23,13 +22,6 @@ public class RoundTests : Fresh
     static int Shown(string screen, string label) =>
         int.Parse(screen.Split('\n').First(l => l.StartsWith(label + ": ")).Substring(label.Length + 2));
 
-    /// <summary>Drags toward a place, for as long as the boat needs to get there.</summary>
-    static void SailTo(Vector3 place, float extra = 0.5f)
-    {
-        var way = place - You.Boat.transform.position;
-        float seconds = way.magnitude / You.Boat.stats.Speed + extra;
-        Run(string.Format(CultureInfo.InvariantCulture, "drag {0} {1} {2}", way.x, way.z, seconds));
-    }
 
     [Fact]
     public void SailingLootsAnIslandFillsFoodAtAFishAndUnloadsAtHome()

@@ -6,14 +6,7 @@ using Xunit;
 /// <summary>Jobs 13 and 14: the tutorial round and the tutorial screens.</summary>
 public class TutorialTests : Fresh
 {
-    static void SailTo(Vector3 place, float extra = 0.5f)
-    {
-        var way = place - You.Boat.transform.position;
-        Run(string.Format(CultureInfo.InvariantCulture, "drag {0} {1} {2}", way.x, way.z, way.magnitude / You.Boat.stats.Speed + extra));
-    }
 
-    static Component Nearest(System.Collections.Generic.IEnumerable<Component> things) =>
-        things.OrderBy(c => Vector3.Distance(c.transform.position, You.Boat.transform.position)).First();
 
     /// <summary>Reads the shown tutorial page and moves on with its button.</summary>
     static string Page()
