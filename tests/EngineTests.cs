@@ -10,6 +10,8 @@ public class EngineTests : Fresh
     [Fact]
     public void FirstStartWritesTheProfileAndLaterStartsReadItAndUpdateTheStreak()
     {
+        Assert.Equal("New Player", GeneralManager.Instance.User.Name);
+        Assert.Contains("\"m_name\":\"New Player\"", File.ReadAllText(Path.Combine(DataFolder, "User.thi")));
         GeneralManager.Instance.User.Name = "Skipper";
         Assert.Contains("Skipper", File.ReadAllText(Path.Combine(DataFolder, "User.thi")));
 
@@ -24,13 +26,6 @@ public class EngineTests : Fresh
         Engine.Reset();
         stats = GeneralManager.Instance.User.stats;
         Assert.Equal((0, 7), (stats.currentStreak, stats.longestStreak));
-    }
-
-    [Fact]
-    public void ANewProfileIsNamedNewPlayer()
-    {
-        Assert.Equal("New Player", GeneralManager.Instance.User.Name);
-        Assert.Contains("New Player", File.ReadAllText(Path.Combine(DataFolder, "User.thi")));
     }
 
     static Island NewIsland()

@@ -133,7 +133,7 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        bool m_enabled = true;
+        [SerializeField] bool m_enabled = true;
         public bool enabled
         {
             get => m_enabled;
@@ -144,7 +144,6 @@ namespace UnityEngine
                 if (awakened && gameObject.activeInHierarchy) Engine.Send(this, value ? "OnEnable" : "OnDisable");
             }
         }
-        public bool isActiveAndEnabled => m_enabled && gameObject.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
@@ -181,7 +180,6 @@ namespace UnityEngine
             }
         }
 
-        public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
         public Transform root => m_parent == null ? this : m_parent.root;
@@ -205,8 +203,6 @@ namespace UnityEngine
             get => m_parent == null ? localRotation : m_parent.rotation * localRotation;
             set => localRotation = m_parent == null ? value : Quaternion.Inverse(m_parent.rotation) * value;
         }
-
-        public Vector3 forward => rotation * Vector3.forward;
 
         public void Translate(Vector3 translation, Space relativeTo = Space.Self) =>
             position += relativeTo == Space.Self ? rotation * translation : translation;
