@@ -342,7 +342,7 @@ namespace UnityEngine
 
         internal static T Instantiate<T>(T original, Transform parent, Vector3? position, Quaternion? rotation) where T : Object
         {
-            if (original is ScriptableObject || original is not (GameObject or Component))
+            if (original is not (GameObject or Component))
                 return original;
             var source = original as GameObject ?? ((Component)(Object)original).gameObject;
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
