@@ -9,7 +9,7 @@ namespace Host
 {
     /// <summary>
     /// The player's input, one command a line: click NAME [N], type NAME TEXT, drag DX DY SECONDS,
-    /// key NAME, wait SECONDS, screen, look, quit.
+    /// slide NAME VALUE, key NAME, wait SECONDS, screen, look, quit.
     /// </summary>
     public static class Commands
     {
@@ -44,6 +44,12 @@ namespace Host
                     var field = Active<InputField>().FirstOrDefault(f => f.name == words[1]);
                     if (field == null) return $"no active input field {words[1]}";
                     field.text = string.Join(' ', words.Skip(2));
+                    Engine.Flush();
+                    return "";
+                case "slide":
+                    var slider = Active<Slider>().FirstOrDefault(s => Plain(s.name) == words[1]);
+                    if (slider == null) return $"no active slider {words[1]}";
+                    slider.value = Number(words[2]);
                     Engine.Flush();
                     return "";
                 case "drag":

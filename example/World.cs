@@ -108,6 +108,7 @@ namespace Host
             slider.prototypeContainer = Make("BoatEntries", slider).transform;
             Add<Image>("BoatEntry", slider.prototypeContainer.gameObject);
             slider.slider = Add<Slider>("BoatScroll", slider.gameObject);
+            slider.slider.onValueChanged.AddListener(slider.OnSlider);
             slider._bpc = Content.Boats;
 
             menu.customizationMenu = custom;

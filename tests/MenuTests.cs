@@ -42,6 +42,10 @@ public class MenuTests : Fresh
     public void CustomizationBrowsesShowsRequirementsAndSavesASelection()
     {
         StartGame();
+        Run("slide BoatScroll 0.5");
+        var row = Object.FindObjectOfType<ContentSlider>().prototypeContainer;
+        Assert.Equal(-150, row.localPosition.x);
+        Assert.Equal(2, row.Cast<Transform>().Count(entry => entry.gameObject.activeSelf));
         Run("click Customize");
         string screen = Run("screen");
         Assert.Contains("Topic: Boats", screen);

@@ -26,7 +26,21 @@ namespace UnityEngine.UI
 
     public class Slider : MonoBehaviour
     {
-        public float value;
+        [Serializable] public class SliderEvent : UnityEvent<float> { }
+        [SerializeField] float m_Value;
+        public SliderEvent onValueChanged = new SliderEvent();
+
+        /// <summary>Setting a new value calls onValueChanged, as dragging the slider does.</summary>
+        public float value
+        {
+            get => m_Value;
+            set
+            {
+                if (m_Value == value) return;
+                m_Value = value;
+                onValueChanged.Invoke(value);
+            }
+        }
     }
 
     public class Button : MonoBehaviour
