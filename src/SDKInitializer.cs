@@ -20,10 +20,7 @@ public class SDKInitializer : Singleton<SDKInitializer>
 
     public void Asure()
     {
-        if (!Initialized)
-        {
-            Init();
-        }
+        Start();
     }
 
     /// <summary>
