@@ -87,6 +87,7 @@ public class AIPlayer : Controller
         MayInvokeArival = true;
         targetReason = "Go following";
         target = dest;
+        newTarget = dest.GetComponent<ILootable>();
         updatePath = updateTarget;
     }
 

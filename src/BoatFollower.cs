@@ -21,7 +21,7 @@ public class BoatFollower : MonoBehaviour {
             float speed = Vector3.Distance(transform.position, new Vector3(follow.position.x, 0, follow.position.z) + offset) *0.55f;
         
             transform.position =    Vector3.MoveTowards(transform.position,new Vector3(follow.position.x, 0, follow.position.z) + offset,speed*Time.fixedDeltaTime);
-            transform.position += new Vector3(Mathf.Sin(Time.deltaTime*2)*1,0,0);
+            transform.position += new Vector3(Mathf.Sin(Time.time*2)*1,0,0);
         }
 
     }

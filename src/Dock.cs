@@ -37,12 +37,12 @@ public class Dock : MonoBehaviour
     }
 
     /// <summary>
-    /// Uses the dock's own camera when movement cams are enabled; otherwise the main cameras zoom
-    /// onto this dock.
+    /// Uses the dock's own camera when movement cams are enabled and it has one; otherwise the main
+    /// cameras zoom onto this dock.
     /// </summary>
     public void EnableAnim()
     {
-        if (ScriptableSettingsContainer.instance.EnableMovementCam)
+        if (ScriptableSettingsContainer.instance.EnableMovementCam && cvc != null)
             cvc.gameObject.SetActive(true);
         else
             MainCamSystem.instance.Zoom = transform;

@@ -136,7 +136,7 @@ public class GameSession : MonoBehaviour
             gameObject.AddComponent<TutorialGame>().Init(GameUI.instance.TutorialDisplay);
     }
 
-    public void FixedUpdate()
+    public void Update()
     {
         if (Input.GetKeyDown(KeyCode.Escape))
         {

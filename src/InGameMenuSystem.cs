@@ -24,5 +24,6 @@ public class InGameMenuSystem : MonoBehaviour, IOverlay
     {
         // Flips only the object's own flag; an inactive parent still hides it.
         gameObject.SetActive(!gameObject.activeSelf);
+        OnStatusChanged?.Invoke(gameObject.activeSelf);
     }
 }

@@ -9,8 +9,8 @@ public class IslandLevels : ScriptableObject
     public List<int> FoodThresholds = new List<int>();
 
     /// <summary>
-    /// Level stays at 1 until both people and food pass threshold 0; FoodThresholds must be at
-    /// least as long as PeopleThresholds.
+    /// Level is one more than the index of the highest threshold both people and food pass, and at
+    /// least 1; FoodThresholds must be at least as long as PeopleThresholds.
     /// </summary>
     public int GetPersonLevel(int People, int food)
     {
@@ -19,7 +19,7 @@ public class IslandLevels : ScriptableObject
         {
             // Leveling stops at the first threshold where either people or food has not passed it.
             if (PeopleThresholds[x] >= People || FoodThresholds[x] >= food) break;
-            i = x;
+            i = x + 1;
         }
         return i;
     }

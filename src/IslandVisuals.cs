@@ -311,7 +311,7 @@ public class IslandVisuals : MonoBehaviour
 
     public void OnPlayerLeave()
     {
-        if (ScriptableSettingsContainer.instance.EnableMovementCam == true)
+        if (ScriptableSettingsContainer.instance.EnableMovementCam == true && LootCam != null)
             LootCam.gameObject.SetActive(false);
         else
             MainCamSystem.instance.StopZoom();
@@ -337,9 +337,9 @@ public class IslandVisuals : MonoBehaviour
         DockDelay(Time.timeSinceLevelLoad + boat.stats.dockTime - 0.25f, OnPlayerLeave);
 
         DockDelay(Time.timeSinceLevelLoad + boat.stats.dockTime , DisableLoot);
-        // Tweening continues 0.75 s past undocking so the sound source can glide back to the
+        // Tweening continues tweenDuration past undocking so the sound source can glide back to the
         // island.
-        DockDelay(Time.timeSinceLevelLoad + boat.stats.dockTime + 0.75f, () => isTweening = false);
+        DockDelay(Time.timeSinceLevelLoad + boat.stats.dockTime + tweenDuration, () => isTweening = false);
     }
     void DisableLoot()
     {

@@ -61,9 +61,8 @@ public class LeaderBoardPanel : MonoBehaviour
 
         playersRanked.AddRange(ps.players.OrderBy(item=>-item.GetTotalScore()));
         livingPlayers= playersRanked.Count(item => item.IsAlive);
-        for (int x = 0; x < ActiveBars.Count; x++)
+        for (int x = 0; x < ActiveBars.Count && x < playersRanked.Count; x++)
         {
-            // This assumes at least as many players as leaderboard rows. Fewer players throw here.
             var item = playersRanked[x];
             ActiveBars[x].Item1.text=string.Format(ScoreLine,x+1,item.playerName,item.GetTotalScore() );
             ActiveBars[x].Item2.SetActive(item.HasQuit);

@@ -14,8 +14,8 @@ public class RewardView : MonoBehaviour
     }
 
     /// <summary>
-    /// Saves first, then compares the boats unlocked by this round's score alone with those
-    /// unlocked by the total stats; the extra ones count as newly gained.
+    /// Saves first, then compares the boats unlocked by the totals at the round's start
+    /// (GetRoundScore) with those unlocked by the totals now; the extra ones count as newly gained.
     /// </summary>
     public void Show()
     {

@@ -21,7 +21,7 @@ public class ShirtAnimSwitcher : MonoBehaviour
     /// Acts only when ShirtToggle differs from the last value seen. Because m_previouState starts
     /// false, a toggle that is already true fires once.
     /// </summary>
-    void fixedUpdate()
+    void FixedUpdate()
     {
         if (ShirtToggle != m_previouState)
         {

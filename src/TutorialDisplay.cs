@@ -76,8 +76,8 @@ public class TutorialDisplay : MonoBehaviour, IOverlay
         Text.text = texts.First();
 
         OnStatusChanged?.Invoke(true);
-        // Each click adds one listener on top of the previous ones; the last line closes via
-        // finalAction.
+        // Each line replaces the button's listener; the last line closes via finalAction.
+        closebutton.onClick.RemoveAllListeners();
         if (texts.Count == 1)
         {
             closebutton.onClick.AddListener(() => {

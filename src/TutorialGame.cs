@@ -147,10 +147,10 @@ public class TutorialGame : MonoBehaviour
             island.Island_Loot = new Loot(1, 250);
             island.PauseDecay = true;
         });
-        // OrderBy returns a new sequence and leaves the list itself unsorted, so the next line
-        // acts on whichever player sits at index 1. At least two players must exist.
-        GameSession.CurrentSession.playerSpawner.players.OrderBy(player => Vector3.Distance(playerBoat.transform.position, player.Boat.transform.position));
-        GameSession.CurrentSession.playerSpawner.players[1].Die("becuase you nearest");
+        // Sorted by distance to the player's boat, index 0 is the player and index 1 the nearest
+        // other player. At least two players must exist.
+        var nearest = GameSession.CurrentSession.playerSpawner.players.OrderBy(player => Vector3.Distance(playerBoat.transform.position, player.Boat.transform.position)).ToList();
+        nearest[1].Die("becuase you nearest");
     }
 
     public bool CheckLootingIsland()

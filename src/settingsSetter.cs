@@ -25,7 +25,8 @@ public class settingsSetter : MonoBehaviour
     public void Show()
     {
         gameObject.SetActive(true);
-        QualityText.text = ((QualityLevel)QualitySettings.GetQualityLevel()).ToString();
+        curQuality = (QualityLevel)QualitySettings.GetQualityLevel();
+        QualityText.text = curQuality.ToString();
         // A missing "Audio" key reads as 0 and shows Off.
         AudioText.text = PlayerPrefs.GetInt("Audio") == 1 ? "On" : "Off";
     }

@@ -21,8 +21,8 @@ public class MenuTests : Fresh
         Run("click Quality");
         Run("click Audio");
         Run("click Tutorial");
-        Assert.Contains("QualityText: Fast", Run("screen"));
-        Assert.Equal((int)QualityLevel.Fast, QualitySettings.GetQualityLevel());
+        Assert.Contains("QualityText: Beautiful", Run("screen"));
+        Assert.Equal((int)QualityLevel.Beautiful, QualitySettings.GetQualityLevel());
         Assert.Equal((0, 1), (PlayerPrefs.GetInt("Audio"), PlayerPrefs.GetInt("ForceTutorial")));
         Run("click Close");
         Assert.DoesNotContain("QualityText", Run("screen"));

@@ -80,9 +80,10 @@ public class RoundTests : Fresh
 
         home.Island_Loot = new Loot(2000, 1000);
         Assert.Contains(home.visuals.houses, house => Shows(house, house.House));
+        Assert.Contains(home.visuals.houses, house => Shows(house, house.Tent));
         home.Island_Loot = new Loot(100, 100);
-        Assert.DoesNotContain(home.visuals.houses, house => Shows(house, house.House));
-        Assert.Contains(home.visuals.houses, house => Shows(house, house.Hut));
+        Assert.Contains(home.visuals.houses, house => Shows(house, house.House));
+        Assert.DoesNotContain(home.visuals.houses, house => Shows(house, house.Tent));
         Assert.Equal(4, Object.FindObjectsOfType<Person>().Count(v => v.meshes.activeSelf && Vector3.Distance(v.transform.position, home.transform.position) < 5));
 
         home.Island_Loot = new Loot(0, 2);
@@ -157,6 +158,22 @@ public class RoundTests : Fresh
     }
 
     [Fact]
+    public void AnOpponentChasingAWeakerBoatLootsItOnArrival()
+    {
+        Round();
+        var hunter = Opponents.First();
+        var prey = Opponents.Last();
+        hunter.Island.Island_Loot = new Loot(5000, 5000);
+        prey.Boat.Inventory = new Loot(200, 0);
+        prey.Boat.transform.position = hunter.Boat.transform.position + new Vector3(12, 0, 0);
+        hunter.Boat.controller.MayUpdate = true;
+        ((AIPlayer)hunter.Boat.controller).SetFollowing(prey.Boat.gameObject);
+        for (int frame = 0; frame < 200 && !prey.Boat.IsSyncing; frame++) Engine.Step(Time.fixedDeltaTime);
+        Assert.True(prey.Boat.IsSyncing);
+        Assert.Equal(200, hunter.Boat.Inventory.food);
+    }
+
+    [Fact]
     public void AGreedyOpponentHeadsHome()
     {
         Round(opponentsMove: true);
@@ -218,6 +235,25 @@ public class RoundTests : Fresh
     }
 
     [Fact]
+    public void ARoundOfFewerPlayersThanRowsRanksThemAndEnds()
+    {
+        int players = Settings.Game.MAXPLAYERS;
+        Settings.Game.MAXPLAYERS = 3;
+        try
+        {
+            Round();
+            Assert.Contains("RowText: #3", Screen);
+            foreach (var p in Opponents) p.Die("gone");
+            Engine.Step(0.1f);
+            Assert.Contains("PopUpTitle: Victory", Screen);
+        }
+        finally
+        {
+            Settings.Game.MAXPLAYERS = players;
+        }
+    }
+
+    [Fact]
     public void LosingYourBoatShowsTheLossAndCloseReturnsToTheMenu()
     {
         Round();
@@ -250,6 +286,14 @@ public class RoundTests : Fresh
         You.Boat.OnArival(You.Island, true);
         Assert.True(cams.PortraitCam.Zoomed.enabled);
         Assert.Same(You.Island.transform, cams.PortraitCam.Zoomed.LookAt);
+        Engine.Step(2);
+        Assert.True(cams.PortraitCam.Main.enabled);
+
+        ScriptableSettingsContainer.instance.EnableMovementCam = true;
+        var island = GameSession.CurrentSession.islandSpawner.islands.Last();
+        You.Boat.OnArival(island, true);
+        Assert.True(cams.PortraitCam.Zoomed.enabled);
+        Assert.Same(island.docks[0].transform, cams.PortraitCam.Zoomed.LookAt);
         Engine.Step(2);
         Assert.True(cams.PortraitCam.Main.enabled);
         try

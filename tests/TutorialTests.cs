@@ -33,8 +33,10 @@ public class TutorialTests : Fresh
             Assert.NotNull(Object.FindObjectOfType<TutorialNode>());
 
             Assert.Contains("Sail away from home", Page());
+            var opponents = GameSession.CurrentSession.playerSpawner.players.Where(p => p != You).ToDictionary(p => p, p => p.Boat.transform.position);
             Run("drag 0 -100 2");
             Assert.Contains("loot its people", Page());
+            Assert.Same(opponents.Keys.OrderBy(p => Vector3.Distance(opponents[p], You.Boat.transform.position)).First(), opponents.Keys.Single(p => p.HasQuit));
             SailTo(Nearest(spawner.islands.Where(i => i != You.Island)).transform.position);
             Assert.Contains("Bring the loot home", Page());
             Engine.Step(2.5f);
@@ -50,7 +52,7 @@ public class TutorialTests : Fresh
             SailTo(Nearest(weak.Select(p => p.Boat)).transform.position);
             Engine.Step(3);
             Assert.Contains("strong boat comes", Page());
-            Engine.Step(5);
+            Engine.Step(12);
             Assert.Contains("stronger than it", Page());
             for (int trip = 0; trip < 4 && game.steps.Count > 0; trip++)
             {
@@ -75,6 +77,16 @@ public class TutorialTests : Fresh
         for (int step = 1; step <= 9; step++) Assert.Contains("Tutorial_Complete_Step" + step, log);
         Assert.Null(GameSession.CurrentSession.GetComponent<TutorialGame>());
         Assert.Equal(Settings.Game.MAXPLAYERS, GameSession.CurrentSession.playerSpawner.players.Count(p => p.Boat.gameObject.activeSelf));
+    }
+
+    [Fact]
+    public void AStepOfManyLinesShowsEachLineOnceAndThenCloses()
+    {
+        StartRound();
+        var lines = new System.Collections.Generic.List<string> { "one", "two", "three", "four" };
+        GameUI.instance.TutorialDisplay.Display(new TutorialStep(new SpriteContainer { NameTag = "Lines", lines = lines, sprites = new System.Collections.Generic.List<Sprite> { null, null, null, null } }));
+        foreach (var line in lines) Assert.Equal("TutorialText: " + line, Page());
+        Assert.DoesNotContain("TutorialText", Run("screen"));
     }
 
     [Fact]
