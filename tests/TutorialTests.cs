@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
@@ -83,8 +84,8 @@ public class TutorialTests : Fresh
     public void AStepOfManyLinesShowsEachLineOnceAndThenCloses()
     {
         StartRound();
-        var lines = new System.Collections.Generic.List<string> { "one", "two", "three", "four" };
-        GameUI.instance.TutorialDisplay.Display(new TutorialStep(new SpriteContainer { NameTag = "Lines", lines = lines, sprites = new System.Collections.Generic.List<Sprite> { null, null, null, null } }));
+        var lines = new List<string> { "one", "two", "three", "four" };
+        GameUI.instance.TutorialDisplay.Display(new TutorialStep(new SpriteContainer { NameTag = "Lines", lines = lines, sprites = new List<Sprite> { null, null, null, null } }));
         foreach (var line in lines) Assert.Equal("TutorialText: " + line, Page());
         Assert.DoesNotContain("TutorialText", Run("screen"));
     }
