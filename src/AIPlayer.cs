@@ -165,7 +165,7 @@ public class AIPlayer : Controller
         {
             return;
         }
-        if (_boat.IsSyncing)
+        if (_boat.IsSinking)
         {
             updatePath = null;
             // While the boat sinks, the agent stops driving the transform so Boat can animate the
@@ -209,7 +209,7 @@ public class AIPlayer : Controller
             return;
         }
 
-        if (target == null && !_boat.IsSyncing)
+        if (target == null && !_boat.IsSinking)
         {
             // Returns home once either the food or the people fill goes above Greed.
             if (_boat.GetFillAmount().Item1 > characteristics.Greed || _boat.GetFillAmount().Item2 > characteristics.Greed)
@@ -319,7 +319,7 @@ public class AIPlayer : Controller
             // Non-island targets go into history so they are skipped until the boat next arrives
             // home.
             history.Add(newTarget);
-            _boat.TakeLookFrom(newTarget);
+            _boat.TakeLootFrom(newTarget);
             target = null;
             newTarget = null;
         }

@@ -153,7 +153,7 @@ public class Boat : MonoBehaviour, ILootable
         boatChild = Instantiate(Skin.BoatPrefab, transform).transform;
     }
 
-    public bool IsSyncing;
+    public bool IsSinking;
 
     public bool MayUndock;
 
@@ -166,7 +166,7 @@ public class Boat : MonoBehaviour, ILootable
         // Scale grows by 10% per current level, e.g. level 3 gives 1.3 on every axis, and it is
         // reapplied each physics step.
         transform.localScale = new Vector3(1 + 0.1f * homeLocation.playerDetails.GetCurrentLevel, 1 + 0.1f * homeLocation.playerDetails.GetCurrentLevel, 1 + 0.1f * homeLocation.playerDetails.GetCurrentLevel);
-        if (IsSyncing)
+        if (IsSinking)
         {
             // While sinking, the counter runs for sinkDuration seconds and then the boat respawns
             // through SetSinking(false).
@@ -190,7 +190,7 @@ public class Boat : MonoBehaviour, ILootable
 
     void Update()
     {
-        if (IsSyncing)
+        if (IsSinking)
         {
             // The hull sinks 5 units over sinkDuration, interpolated from where it was hit.
             transform.position = Vector3.Lerp(sinkingStartPosition, sinkingStartPosition + (Vector3.down * 5), sinkCOunter / sinkDuration);
@@ -288,7 +288,7 @@ public class Boat : MonoBehaviour, ILootable
             {
                 arivedAt.visuals.DockDelay(this, StopDocking);
             }
-            TakeLookFrom(arivedAt);
+            TakeLootFrom(arivedAt);
             boatUI.SetBoatUI(m_Inventory, MaxLoot);
         }
     }
@@ -301,7 +301,7 @@ public class Boat : MonoBehaviour, ILootable
     /// </summary>
     private void OnTriggerEnter(Collider e)
     {
-        if (IsSyncing)
+        if (IsSinking)
         {
             return;
         }
@@ -346,7 +346,7 @@ public class Boat : MonoBehaviour, ILootable
                 }
                 else
                 {
-                    TakeLookFrom(otherBoat);
+                    TakeLootFrom(otherBoat);
                 }
             }
             else
@@ -356,7 +356,7 @@ public class Boat : MonoBehaviour, ILootable
         }
     }
 
-    public void TakeLookFrom(ILootable lootAble)
+    public void TakeLootFrom(ILootable lootAble)
     {
         if (lootAble == null)
         {
@@ -404,12 +404,12 @@ public class Boat : MonoBehaviour, ILootable
     /// </summary>
     private void SetSinking(bool Set)
     {
-        if (IsSyncing == Set)
+        if (IsSinking == Set)
         {
             return;
         }
 
-        IsSyncing = Set;
+        IsSinking = Set;
         if (Set)
         {
             if (Inventory.people > 0)
@@ -462,14 +462,14 @@ public class Boat : MonoBehaviour, ILootable
         }
         // Attackable only by a different boat of strictly higher level, while this boat is neither
         // sinking nor docked.
-        return LootSuccesfull(Atacker) && CheckLevel(Atacker) && !IsSyncing && !IsDocked;
+        return LootSuccesfull(Atacker) && CheckLevel(Atacker) && !IsSinking && !IsDocked;
     }
 
     public bool CheckLevel(Boat attacker) => attacker.level > level;
 
     public bool LootSuccesfull(Boat attacker)
     {
-        if (attacker.IsSyncing)
+        if (attacker.IsSinking)
         {
             return false;
         }

@@ -137,7 +137,7 @@ public class BoatClicker : Controller
 
         if (fishTarget)
         {
-            boat.TakeLookFrom(fishTarget);
+            boat.TakeLootFrom(fishTarget);
             fishTarget = null;
         }
 
@@ -146,7 +146,7 @@ public class BoatClicker : Controller
 
     public void OnDestinationReached(Fish fish)
     {
-        boat.TakeLookFrom(fish);
+        boat.TakeLootFrom(fish);
         MayInvokeArival = false;
     }
 

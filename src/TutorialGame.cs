@@ -221,12 +221,12 @@ public class TutorialGame : MonoBehaviour
 
     public bool CheckInitCombat()
     {
-        // This fires once either weak boat reports IsSyncing. The player is then frozen, and the
+        // This fires once either weak boat reports IsSinking. The player is then frozen, and the
         // strong opponent is sent after whichever weak boat is still in play.
-        if (boatOne.Boat.IsSyncing || boatTwo.Boat.IsSyncing)
+        if (boatOne.Boat.IsSinking || boatTwo.Boat.IsSinking)
         {
             playerBoat.controller.MayUpdate = false;
-            if (boatOne.HasQuit && boatOne.Boat.IsSyncing)
+            if (boatOne.HasQuit && boatOne.Boat.IsSinking)
             {
                 currentTarget = boatTwo;
             }

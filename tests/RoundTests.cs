@@ -99,8 +99,8 @@ public class RoundTests : Fresh
         var equal = Opponents.First();
         equal.Boat.transform.position = You.Boat.transform.position + new Vector3(0, 0, -8);
         SailTo(equal.Boat.transform.position);
-        Assert.True(equal.Boat.IsSyncing);
-        Assert.False(You.Boat.IsSyncing);
+        Assert.True(equal.Boat.IsSinking);
+        Assert.False(You.Boat.IsSinking);
         Assert.Equal(1, GeneralManager.Instance.User.stats.BoatsSank);
         Engine.Step(2.5f);
         Assert.True(equal.HasQuit);
@@ -112,8 +112,8 @@ public class RoundTests : Fresh
         var home = You.Boat.homeLocation.BoatNode.position;
         stronger.Boat.transform.position = You.Boat.transform.position + new Vector3(8, 0, 0);
         SailTo(stronger.Boat.transform.position);
-        Assert.True(You.Boat.IsSyncing);
-        Assert.False(stronger.Boat.IsSyncing);
+        Assert.True(You.Boat.IsSinking);
+        Assert.False(stronger.Boat.IsSinking);
         Engine.Step(2.5f);
         Assert.Equal(1, You.Lives);
         Assert.Equal(home, You.Boat.transform.position);
@@ -168,8 +168,8 @@ public class RoundTests : Fresh
         prey.Boat.transform.position = hunter.Boat.transform.position + new Vector3(12, 0, 0);
         hunter.Boat.controller.MayUpdate = true;
         ((AIPlayer)hunter.Boat.controller).SetFollowing(prey.Boat.gameObject);
-        for (int frame = 0; frame < 200 && !prey.Boat.IsSyncing; frame++) Engine.Step(Time.fixedDeltaTime);
-        Assert.True(prey.Boat.IsSyncing);
+        for (int frame = 0; frame < 200 && !prey.Boat.IsSinking; frame++) Engine.Step(Time.fixedDeltaTime);
+        Assert.True(prey.Boat.IsSinking);
         Assert.Equal(200, hunter.Boat.Inventory.food);
     }
 
