@@ -149,7 +149,7 @@ public class AIPlayer : Controller
         }
     }
 
-    private void OSunkComplete()
+    private void OnSunkComplete()
     {
         agent.updatePosition = true;
         agent.enabled = false;
@@ -169,7 +169,7 @@ public class AIPlayer : Controller
         {
             updatePath = null;
             // While the boat sinks, the agent stops driving the transform so Boat can animate the
-            // sinking; it is turned back on in OSunkComplete.
+            // sinking; it is turned back on in OnSunkComplete.
             agent.updatePosition = false;
             return;
         }
@@ -191,7 +191,7 @@ public class AIPlayer : Controller
     {
         _homeIsland = home;
         _boat = b;
-        _boat.Sunk += OSunkComplete;
+        _boat.Sunk += OnSunkComplete;
         agent.radius = 1.5f;
         // Arrival distance widens by the agent diameter: 1.5 + 2 × 1.5 = 4.5.
         sleepDistance += ((agent.radius) * 2);
@@ -217,7 +217,7 @@ public class AIPlayer : Controller
                 SetDestination(_homeIsland.gameObject);
                 return;
             }
-            ILootable T = GetEvaluatedTarget() as ILootable;
+            ILootable T = GetEvaluatedTarget();
             if (T != null)
             {
                 if (T.MayMove())
@@ -254,11 +254,11 @@ public class AIPlayer : Controller
 
         // People-to-food ratio on the home island, used to weight the two kinds of loot; a home
         // with no food gives an infinite or NaN weight.
-        FishNeed = (float)_homeIsland.Island_Loot.people / (float)_homeIsland.Island_Loot.food;
+        FishNeed = (float)_homeIsland.Island_Loot.people / _homeIsland.Island_Loot.food;
 
             // Keeps the top four valid targets not yet visited, then picks one at random, with
             // boats favoured because their random keys are halved.
-            ILootable T = combinedTargets
+            return combinedTargets
             .Where(item => item!=null)
             .Where(item => !history.Contains(item))
             .Where
@@ -270,8 +270,6 @@ public class AIPlayer : Controller
                 .Take(4)
                 .OrderBy(item => item is Boat ? UnityEngine.Random.value /2 : UnityEngine.Random.value)
                 .FirstOrDefault();
-
-        return T;
     }
 
     private float evaluateTarget(ILootable item)
