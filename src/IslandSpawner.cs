@@ -24,21 +24,20 @@ public class IslandSpawner : MonoBehaviour
         bool first = true;
         nodes.ForEach(item =>
         {
-            float val = Random.value;
             // Each node becomes an island with probability islandRatio and becomes a fish
             // otherwise.
-            if (val < archipelago.Settings.islandRatio)
+            if (Random.value < archipelago.Settings.islandRatio)
             {
                 Island island;
                 // Only the first island gets the archipelago music and is left unrotated.
                 if (first)
                 {
-                    GameObject j = Instantiate(archipelago.GetIsland(),
+                    GameObject islandObject = Instantiate(archipelago.GetIsland(),
                         new Vector3(item.x - GameSettings.SpawnArea.x / 2, 0, item.y - GameSettings.SpawnArea.y / 2) * GameSettings.SpawnScaleUp,
                         Quaternion.identity,
                         transform);
                     first = false;
-                    island = j.GetComponent<Island>();
+                    island = islandObject.GetComponent<Island>();
                     island.Clip = archipelago.islandMusic;
                 }
                 else
@@ -80,7 +79,7 @@ public class IslandSpawner : MonoBehaviour
         bool first = true;
         // Counts the middle slots. Only the second of them gets a TutorialNode, so exactly one
         // exists when there are at least five such slots.
-        int tWO = 0;
+        int middleSlots = 0;
         int count = 0;
         // Each column has j from 0 to 4 and each row has i from 0 to islandCount-1. The rows are
         // offset by islandCount / 3 using integer division, which is 1 when islandCount is 5.
@@ -95,22 +94,22 @@ public class IslandSpawner : MonoBehaviour
                 // at 1.
                 if (count % 3 == 0)
                 {
-                    GameObject gameObject = Instantiate(archipelago.GetIsland(),
+                    GameObject islandObject = Instantiate(archipelago.GetIsland(),
                         new Vector3((j - 2) * GameSettings.SpawnArea.x / 6.5f, 0, (i - islandCount / 3) * GameSettings.SpawnArea.y / 6.5f) * GameSettings.SpawnScaleUp,
                         Quaternion.Euler(Vector3.up * Random.value),
                         transform);
-                    Island island = gameObject.GetComponent<Island>();
+                    Island island = islandObject.GetComponent<Island>();
                     if (first)
                     {
                         island.Clip = archipelago.islandMusic;
                         first = false;
                     }
-                    islands.Add(gameObject.GetComponent<Island>());
+                    islands.Add(islandObject.GetComponent<Island>());
                 }
                 else if (count % 3 == 1)
                 {
-                    tWO++;
-                    if (tWO == 2)
+                    middleSlots++;
+                    if (middleSlots == 2)
                     {
                         Instantiate(new GameObject(),
                                 new Vector3((j - 2) * GameSettings.SpawnArea.x / 6.5f, 0, (i - islandCount / 3) * GameSettings.SpawnArea.y / 6.5f) * GameSettings.SpawnScaleUp,
@@ -139,7 +138,7 @@ public class IslandSpawner : MonoBehaviour
         {
             item.BuildNavMesh();
         });
-        StaticBatchingUtility.Combine(base.gameObject);
+        StaticBatchingUtility.Combine(gameObject);
     }
 
     public void StyleTo(Archipelago archipelago)
