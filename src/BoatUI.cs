@@ -39,7 +39,7 @@ public class BoatUI : MonoBehaviour
     canvas.enabled = true;
     activeUpdate = true;
     // A zero max combined with non-zero loot divides to infinity or NaN.
-    FishSlider.value =(float)loot.food/ (float)Maxloot.food;
-    PeopleSlider.value = (float)loot.people / (float)Maxloot.people;
+    FishSlider.value =(float)loot.food/ Maxloot.food;
+    PeopleSlider.value = (float)loot.people / Maxloot.people;
     }
 }

@@ -28,8 +28,7 @@ public class DataSerializer
 
             try
             {
-                T data = JsonUtility.FromJson<T>(json);
-                return data;
+                return JsonUtility.FromJson<T>(json);
             }
             catch (System.ArgumentException)
             {

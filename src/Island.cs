@@ -121,7 +121,7 @@ public class Island : MonoBehaviour, ILootable
 
     void FixedUpdate()
     {
-        if (PauseDecay) return; ;
+        if (PauseDecay) return;
         decayCount += Time.deltaTime;
 
         // A tick happens after more than 2 seconds and always decays. Every seventh tick, about

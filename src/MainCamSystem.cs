@@ -80,7 +80,6 @@ public class MainCamSystem : MonoBehaviour
     void Awake()
     {
         instance = this;
-        var res = Screen.currentResolution;        
         OnOrientationChange(Screen.orientation);
     }
 

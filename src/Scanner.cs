@@ -12,8 +12,7 @@ public class Scanner : MonoBehaviour {
     public void StartScan(float Interval,bool sortByDistance,Action HandleTrigger)
     {
     // Later calls only add handlers. Their interval is ignored once scanning has started.
-    bool wasNotScanning = IsScanning == false;
-    if (wasNotScanning)
+    if (!IsScanning)
     {
       StartCoroutine(ScanTrigger(Interval));
     }
