@@ -31,7 +31,7 @@ public class BoatFollower : MonoBehaviour {
     /// </summary>
     public void SetBoat(Transform boat)
     {
-        transform.position = new Vector3(boat.position.x+10, 0, boat.position.z+10);
+        transform.position = new Vector3(boat.position.x, 0, boat.position.z) + offset;
         follow = boat;
 
     }

@@ -73,7 +73,7 @@ public class GameUI : MonoBehaviour
   {
     // Overwrites the stored token before returning to scene 0.
     PlayerPrefs.SetString("Token", "none");
-    SceneManager.LoadScene(0);
+    SceneManager.LoadScene(Scenes.MENU);
 
   }
 
