@@ -325,13 +325,13 @@ public class Boat : MonoBehaviour, ILootable
             return;
         }
 
-        ILootable otherBoat = e.GetComponent<ILootable>();
+        ILootable lootable = e.GetComponent<ILootable>();
 
 
 
-        if (e.transform != transform && otherBoat != null)
+        if (e.transform != transform && lootable != null)
         {
-            if (otherBoat.LootSuccesfull(this))
+            if (lootable.LootSuccesfull(this))
             {
                 Boat B = e.GetComponent<Boat>();
                 if (B != null)
@@ -346,7 +346,7 @@ public class Boat : MonoBehaviour, ILootable
                 }
                 else
                 {
-                    TakeLootFrom(otherBoat);
+                    TakeLootFrom(lootable);
                 }
             }
             else

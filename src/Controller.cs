@@ -29,7 +29,7 @@ public abstract class Controller : MonoBehaviour
     }
 
     /// <summary>
-    /// Force MovenebtOrder
+    /// Forces a movement order.
     /// </summary>
     /// <param name="moveToPosition"></param>
     public void ForceMovement(Vector3 moveToPosition)

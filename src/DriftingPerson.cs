@@ -21,9 +21,9 @@ public class DriftingPerson : Drifter
         base.FixedUpdate();
     }
 
-    internal void SetSwimDestination(Island nearByIslands)
+    internal void SetSwimDestination(Island island)
     {
-        currentTarget = nearByIslands.transform;
+        currentTarget = island.transform;
         
     }
 

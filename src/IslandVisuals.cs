@@ -229,14 +229,14 @@ public class IslandVisuals : MonoBehaviour
         if(undockActions.Count != 0)
         {
             var time = Time.timeSinceLevelLoad;
-            undockActions.ForEach(dockedBoats =>
+            undockActions.ForEach(undockAction =>
             {
-                if (dockedBoats.Item1 < time)
+                if (undockAction.Item1 < time)
                 {
-                    dockedBoats.Item2();
+                    undockAction.Item2();
                 }
             });
-            undockActions.RemoveAll(dockedBoats => dockedBoats.Item1 < time);
+            undockActions.RemoveAll(undockAction => undockAction.Item1 < time);
         }
     }
 

@@ -10,9 +10,9 @@ public class LevelSlider : MonoBehaviour
     /// <summary>
     /// Overload for a tuple result, such as one holding a level and its progression.
     /// </summary>
-    public void UpdateBoatLevel((int lvl, float lvlProgression) lvlProgression)
+    public void UpdateBoatLevel((int lvl, float lvlProgression) levelAndProgression)
     {
-        UpdateBoatLevel(lvlProgression.lvl, lvlProgression.lvlProgression);
+        UpdateBoatLevel(levelAndProgression.lvl, levelAndProgression.lvlProgression);
     }
 
     public void UpdateBoatLevel(int lvl,float lvlProgression)

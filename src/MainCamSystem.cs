@@ -87,7 +87,7 @@ public class MainCamSystem : MonoBehaviour
     /// Maps any orientation onto two values: both landscape sides become LandscapeLeft and
     /// everything else becomes Portrait.
     /// </summary>
-    ScreenOrientation isLandscape(ScreenOrientation orientation)
+    ScreenOrientation MapOrientation(ScreenOrientation orientation)
     {
         if (orientation == ScreenOrientation.LandscapeLeft || orientation == ScreenOrientation.LandscapeLeft || orientation == ScreenOrientation.LandscapeRight)
             return ScreenOrientation.LandscapeLeft;
@@ -103,7 +103,7 @@ public class MainCamSystem : MonoBehaviour
     /// </summary>
     private void FixedUpdate()
     {
-      var orientation = isLandscape(Screen.orientation);
+      var orientation = MapOrientation(Screen.orientation);
         if (CurrentOrientation != orientation)
         {
             OnOrientationChange(orientation);
@@ -146,7 +146,7 @@ public class MainCamSystem : MonoBehaviour
 
     /// <summary>
     /// Only LandscapeLeft and Portrait activate a pair, so it expects values already mapped by
-    /// isLandscape.
+    /// MapOrientation.
     /// </summary>
     void OnOrientationChange(ScreenOrientation orientation)
     {
