@@ -89,7 +89,7 @@ public class MainCamSystem : MonoBehaviour
     /// </summary>
     ScreenOrientation MapOrientation(ScreenOrientation orientation)
     {
-        if (orientation == ScreenOrientation.LandscapeLeft || orientation == ScreenOrientation.LandscapeLeft || orientation == ScreenOrientation.LandscapeRight)
+        if (orientation == ScreenOrientation.LandscapeLeft || orientation == ScreenOrientation.LandscapeRight)
             return ScreenOrientation.LandscapeLeft;
         else
             return ScreenOrientation.Portrait;
